@@ -1,0 +1,5 @@
+public class User
+{
+    public long SoftCurrency;
+    public int HardCurrency;
+}
