@@ -247,7 +247,7 @@ public class AdVedioCallBack : MonoBehaviour
         int mydiamond = 10;
         App.User.HardCurrency = (App.User.HardCurrency + mydiamond);
         App.SaveGame();
-        string text = "Congratulations!Get diamondX" + 10 + ".";
+        string text = "Congratulations!Get diamondX" + mydiamond + ".";
         Adunion4Unity.Instance.Toast(text);
 
 
