@@ -226,8 +226,7 @@ public class AdVedioCallBack : MonoBehaviour
         long mycoin = 3000;
         App.User.SoftCurrency = (App.User.SoftCurrency + mycoin);
         App.SaveGame();
-        string text = "Congratulations!Get coinX" + mycoin + ".";
-        Adunion4Unity.Instance.Toast(text);
+        Adunion4Unity.Instance.Toast("Congratulations!Get coinX" + mycoin + ".");
 
     }
 
@@ -236,8 +235,7 @@ public class AdVedioCallBack : MonoBehaviour
         long mycoin = 3000;
         App.User.SoftCurrency = (App.User.SoftCurrency + mycoin);
         App.SaveGame();
-        string text = "Congratulations!Get coinX" + mycoin + ".";
-        Adunion4Unity.Instance.Toast(text);
+        Adunion4Unity.Instance.Toast("Congratulations!Get coinX" + mycoin + ".");
 
     }
 
@@ -247,8 +245,7 @@ public class AdVedioCallBack : MonoBehaviour
         int mydiamond = 10;
         App.User.HardCurrency = (App.User.HardCurrency + mydiamond);
         App.SaveGame();
-        string text = "Congratulations!Get diamondX" + mydiamond + ".";
-        Adunion4Unity.Instance.Toast(text);
+        Adunion4Unity.Instance.Toast("Congratulations!Get diamondX" + mydiamond + ".");
 
 
     }
@@ -259,8 +256,7 @@ public class AdVedioCallBack : MonoBehaviour
         GoldAndGemFreezerActive();
         App.User.SoftCurrency = (App.User.SoftCurrency + 3000);
         App.User.HardCurrency = (App.User.HardCurrency + 10);
-        string text = "You Got Gold X3,000.Diamond X10.";
-        Adunion4Unity.Instance.Toast(text);
+        Adunion4Unity.Instance.Toast("You Got Gold X3,000.Diamond X10.");
 
     }
 
