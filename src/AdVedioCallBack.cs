@@ -288,7 +288,7 @@ public class AdVedioCallBack : MonoBehaviour
 
     public void VideoReward_GetGun(bool fake) {
 
-        string notice = string.Empty; ;
+        string notice = string.Empty;
 
         switch(this.selectWeapon.Name){
 
